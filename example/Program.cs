@@ -1,6 +1,6 @@
 // Plays the game in the Unity stand-in. Each line of standard input holds the KeyCode names held
 // down, space-separated, and "*N" to hold them for N frames; after each line the screen is printed.
-// A key named on two lines in a row is let go for one frame between them, so that it is pressed again.
+// A line that holds the very keys of the line before presses them again: they are let go for a frame.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -19,7 +19,7 @@ while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
     var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
     int frames = words.Where(w => w.StartsWith('*')).Select(w => int.Parse(w[1..])).LastOrDefault(1);
     var keys = words.Where(w => !w.StartsWith('*')).Select(Enum.Parse<KeyCode>).ToArray();
-    if (keys.Intersect(held).Any()) Engine.Frame();
+    if (keys.Length > 0 && keys.ToHashSet().SetEquals(held)) Engine.Frame();
     held = keys;
     for (int i = 0; i < frames && !Engine.QuitRequested; i++) Engine.Frame(keys);
     PrintScreen();
