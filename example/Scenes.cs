@@ -41,7 +41,7 @@ public static class Scenes
     {
         Box(Make("GroundLeft", null, -4, -3), 22, 1).gameObject.layer = Ground;
         Box(Make("GroundRight", null, 12.5f, -3), 5, 1).gameObject.layer = Ground;
-        foreach (float x in new[] { -3, 6.5f, 10.3f, 14.7f })
+        foreach (float x in new[] { -14.7f, 6.7f, 10.3f, 14.7f })
             Box(Make("Edge", null, x, -2), 0.2f, 1, true).gameObject.tag = "Edge";
         Box(Make("KillZone", null, 8.5f, -8), 6, 1, true).gameObject.AddComponent<DontDestroyOnload>();
 

@@ -170,11 +170,11 @@ public class CombatTests
     public void AMomieTurnsBackAtAnEdge()
     {
         Level();
-        Momie.transform.position = new Vector3(4.85f, -2, 0);
+        Momie.transform.position = new Vector3(5.05f, -2, 0);
         Momie.sideToMove = 1;
         Play.Frames(100);
         Assert.Equal(-1, Momie.sideToMove);
-        Assert.True(Momie.transform.position.x < 4.85f);
+        Assert.True(Momie.transform.position.x < 5.05f);
     }
 
     [Fact]
