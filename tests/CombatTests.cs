@@ -16,8 +16,7 @@ public class CombatTests
 
     static void Level(float x = -10)
     {
-        Play.Scene(1);
-        GameObject.Find("Player").transform.position = new Vector3(x, -2, 0);
+        Play.Level(x);
         Play.Frames(2);
     }
 

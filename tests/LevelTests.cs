@@ -6,16 +6,10 @@ public class LevelTests
     static Player Player => global::Player.Instance;
     static Vector3 At => Player.transform.position;
 
-    static void Level(float x = -10, float y = -2)
-    {
-        Play.Scene(1);
-        GameObject.Find("Player").transform.position = new Vector3(x, y, 0);
-    }
-
     [Fact]
     public void ArrowsRunAndTurnUpToTheLevelsEdge()
     {
-        Level();
+        Play.Level();
         Play.Frames(50, KeyCode.RightArrow);
         Assert.Equal(-7, At.x, 2);
         Assert.True(Player.transform.localScale.x > 0);
@@ -29,7 +23,7 @@ public class LevelTests
     [Fact]
     public void UpArrowJumpsAndThePlayerLandsAgain()
     {
-        Level();
+        Play.Level();
         Play.Frames(2);
         Play.Press(KeyCode.UpArrow);
         Play.Frames(20);
@@ -44,7 +38,7 @@ public class LevelTests
     [Fact]
     public void CrouchingSlowsThePlayerUntilReleased()
     {
-        Level();
+        Play.Level();
         Play.Frames(50, KeyCode.DownArrow, KeyCode.RightArrow);
         Assert.True(Player.Crounch);
         Assert.Equal(-9, At.x, 0.05f);
@@ -56,7 +50,7 @@ public class LevelTests
     [Fact]
     public void TheMovingPlatformCarriesThePlayerUntilItStepsOff()
     {
-        Level(-5.5f, -2);
+        Play.Level(-5.5f, -2);
         var platform = GameObject.Find("Platform").transform;
         Play.Frames(50);
         Assert.Equal(platform, Player.transform.parent);
@@ -73,7 +67,7 @@ public class LevelTests
     [Fact]
     public void JumpingUpThroughTheOneWayPlatformLandsOnIt()
     {
-        Level(-12.5f, -2);
+        Play.Level(-12.5f, -2);
         Play.Frames(2);
         Play.Press(KeyCode.UpArrow);
         Play.Frames(100);
@@ -84,7 +78,7 @@ public class LevelTests
     [Fact]
     public void TheKillZoneReloadsTheLevelAndStaysOne()
     {
-        Level(8.5f, -2);
+        Play.Level(8.5f, -2);
         Play.Frames(100);
         Assert.Equal(-10, At.x, 2);
         Assert.Single(Object.FindObjectsOfType<DontDestroyOnload>());
@@ -94,7 +88,7 @@ public class LevelTests
     public void TheCameraFollowsThePlayerWithinItsBoundsLetterboxed()
     {
         Screen.SetResolution(800, 600, false);
-        Level();
+        Play.Level();
         Play.Frames(1);
         var camera = GameObject.Find("Caméra");
         Assert.Equal(-7, camera.transform.position.x);
@@ -107,7 +101,7 @@ public class LevelTests
     [Fact]
     public void TheLevelFadesInFromBlack()
     {
-        Level();
+        Play.Level();
         var fade = GameObject.Find("Fade").GetComponent<SpriteRenderer>();
         Play.Frames(1);
         Assert.Equal(new Color(0, 0, 0, 0.98f), fade.color);
@@ -118,7 +112,7 @@ public class LevelTests
     [Fact]
     public void TheCursorIsHiddenAndLocked()
     {
-        Level();
+        Play.Level();
         Play.Frames(1);
         Assert.False(Cursor.visible);
         Assert.Equal(CursorLockMode.Locked, Cursor.lockState);

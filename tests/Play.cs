@@ -16,6 +16,13 @@ static class Play
         Engine.Load(index);
     }
 
+    // The level, with the player put at (x, y) before its first frame.
+    public static void Level(float x = -10, float y = -2)
+    {
+        Scene(1);
+        GameObject.Find("Player").transform.position = new Vector3(x, y, 0);
+    }
+
     public static void Frames(int count, params KeyCode[] held)
     {
         for (int i = 0; i < count; i++) Engine.Frame(held);
