@@ -166,7 +166,7 @@ public static class Scenes
         animator.AddState(0, "Walk", "", "speed");
         o.AddComponent<SpriteRenderer>();
         var vision = Box(Make("Vision", o.transform), 3, 1, true);
-        Fill(vision.gameObject.AddComponent<EnnemySigh>(), "momivisionTrigger", vision);
+        Fill(vision.gameObject.AddComponent<EnnemySight>(), "momivisionTrigger", vision);
         var momie = o.AddComponent<Momie>();
         momie.combatText = Make("CombatTextPosition", o.transform, 0, 0.8f).transform;
         momie.HealEffect = heal;

@@ -93,12 +93,14 @@ public class CombatTests
     {
         Level();
         Play.Press(KeyCode.A);
+        Play.Frames(110);
         Play.Press(KeyCode.UpArrow);
         Assert.False(Player.Hidding);
         Play.Frames(700);
         Play.Press(KeyCode.A);
+        Assert.True(Player.Hidding);
         for (int i = 0; i < 4000 && Player.Hidding; i++) Play.Frames(1);
-        Assert.Equal("1 / 50", Shown("ValueMana"));
+        Assert.Equal("0 / 50", Shown("ValueMana"));
         Assert.True(Play.Find<Image>("SandAttackDisable").enabled);
     }
 
@@ -145,7 +147,7 @@ public class CombatTests
         Play.Frames(20);
         Assert.Equal("46 / 50", Shown("ValueMana"));
         Play.Frames(200);
-        Assert.Equal("48 / 50", Shown("ValueMana"));
+        Assert.Equal("47 / 50", Shown("ValueMana"));
         Play.Frames(300);
         Assert.True(Play.Find<Image>("BackSlideContent").fillAmount < 0.05f);
         Assert.False(Play.Find<Image>("BackSlideDisable").enabled);
@@ -165,15 +167,17 @@ public class CombatTests
         Assert.Equal("50 / 50", Shown("ValueHp"));
     }
 
-    [Fact]
-    public void AMomieTurnsBackAtAnEdge()
+    [Theory]
+    [InlineData(5.05f)] // walks into the edge
+    [InlineData(5.3f)] // its sight already stands over the edge
+    public void AMomieTurnsBackAtAnEdge(float x)
     {
         Level();
-        Momie.transform.position = new Vector3(5.05f, -2, 0);
+        Momie.transform.position = new Vector3(x, -2, 0);
         Momie.sideToMove = 1;
         Play.Frames(100);
         Assert.Equal(-1, Momie.sideToMove);
-        Assert.True(Momie.transform.position.x < 5.05f);
+        Assert.True(Momie.transform.position.x < x - 0.1f);
     }
 
     [Fact]

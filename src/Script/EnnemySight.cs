@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class EnnemySigh : MonoBehaviour
+public class EnnemySight : MonoBehaviour
 {
 
     [SerializeField]

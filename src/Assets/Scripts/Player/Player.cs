@@ -31,6 +31,7 @@ public class Player : MonoBehaviour
     float Maxmana;
     float mana;
     float RegenTimer;
+    float HpRegenTimer;
 
     float MaxHp;
     float Hp;
@@ -296,6 +297,7 @@ public class Player : MonoBehaviour
                 {
                     Hidding = true;
                         HiddingDelai = MaxHiddingDelai;
+                        HiddingFixeTimer = 2f;
                     
                 }
 
@@ -519,13 +521,13 @@ public class Player : MonoBehaviour
         {
             Hp = MaxHp;
         }
-        if (Hp < MaxHp && RegenTimer <= 0 && !Attack)
+        if (Hp < MaxHp && HpRegenTimer <= 0 && !Attack)
         {
             Hp += 0.005f;
-            RegenTimer = 1f;
+            HpRegenTimer = 1f;
         }
 
-        RegenTimer -= Time.deltaTime;
+        HpRegenTimer -= Time.deltaTime;
         ValueHp.text = "" + (int)Mathf.Clamp(Hp, 1f, MaxHp) + " / " + MaxHp;
         HpContent.fillAmount = Mathf.Lerp(HpContent.fillAmount, Map(Hp, 0, MaxHp, 0, 1), Time.deltaTime * lerpSpeed);
     }

@@ -108,7 +108,10 @@ public class Momie : MonoBehaviour
     private void OnTriggerEnter2D(Collider2D other)
     {
         if (other.tag == "Edge")
+        {
             Edge = true;
+            sideToMove *= -1;
+        }
 
         if (other.tag == "Player")
         {
@@ -156,7 +159,7 @@ public class Momie : MonoBehaviour
     float SideToMove()
     {
         if (Edge)
-            return sideToMove * -1;
+            return sideToMove;
         if (Target == null)
         {
             moveTimer -= Time.deltaTime;
