@@ -122,6 +122,10 @@ public class CombatTests
         Play.Frames(30);
         Assert.Null(GameObject.Find("SandAttack(Clone)"));
         Assert.Equal(Color.black, Momie.GetComponent<SpriteRenderer>().color);
+        Player.Dodamage(8);
+        Player.transform.position = Momie.transform.position;
+        Play.Frames(30);
+        Assert.Equal("44 / 50", Shown("ValueHp")); // a blinded momie's blow does nothing
         Assert.True(Play.Find<Image>("SandAttackContent").fillAmount > 0.3f);
         Play.Frames(150);
         Assert.Equal(Color.white, Momie.GetComponent<SpriteRenderer>().color);
@@ -165,6 +169,17 @@ public class CombatTests
         Play.Frames(800);
         Assert.Equal(-10, At.x, 0.01f);
         Assert.Equal("50 / 50", Shown("ValueHp"));
+    }
+
+    [Fact]
+    public void AMomieKeepsChasingWhenThePlayerLeavesAnotherMomiesSight()
+    {
+        Level(3);
+        var momies = Object.FindObjectsOfType<Momie>();
+        momies[1].transform.position = new Vector3(4, -2, 0);
+        Play.Frames(30, KeyCode.LeftArrow);
+        Assert.Null(momies[1].Target);
+        Assert.NotNull(momies[0].Target);
     }
 
     [Theory]

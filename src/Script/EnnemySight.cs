@@ -5,13 +5,13 @@ public class EnnemySight : MonoBehaviour
 
     [SerializeField]
     private Collider2D momivisionTrigger;
-    static Momie momie;
+    Momie momie;
 
     // Use this for initialization
     void Start()
     {
 
-        momie = FindObjectOfType<Momie>();
+        momie = GetComponentInParent<Momie>();
 
     }
 

@@ -124,6 +124,12 @@ namespace UnityEngine
         public Transform transform => gameObject.transform;
         public string tag => gameObject.tag;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
+        public T GetComponentInParent<T>()
+        {
+            for (var t = transform; t != null; t = t.parent)
+                if (t.GetComponent<T>() is T found) return found;
+            return default;
+        }
 
         public void SendMessageUpwards(string methodName, object value)
         {

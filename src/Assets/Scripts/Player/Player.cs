@@ -577,7 +577,7 @@ public class Player : MonoBehaviour
 
     public void Dodamage(float dmg)
     {
-        Hp -= (dmg - (Level / 2));
+        Hp -= Mathf.Max(0, dmg - (Level / 2));
 
         if (dmg < 10f)
         {
