@@ -27,7 +27,7 @@ public class Momie : MonoBehaviour
     float attackTimer;
     [SerializeField] Transform[] melerange;
 
-    float hitmer;
+    float hitTimer;
 
     [SerializeField] Collider2D momivisionTrigger;
 
@@ -96,7 +96,7 @@ public class Momie : MonoBehaviour
             Moves();
             Attack();
 
-            hitmer -= Time.deltaTime;
+            hitTimer -= Time.deltaTime;
             GetBlinded();
             Unblind();
         }
