@@ -104,13 +104,8 @@ public class MainMenu : MonoBehaviour {
         Application.Quit();
     }
 
-    private Color ColorTranslate(float r, float b, float g, float a) // create new color
+    private Color ColorTranslate(float r, float g, float b, float a) // create new color
     {
-        float _r = (r) / 255; // color value
-        float _b = (b) / 255; // color value
-        float _g = (g) / 255; // color value
-        float _a = (a) / 255; // alpha value
-
-        return new Color(_r, _b, _g, _a); // return the results.
+        return new Color(r / 255, g / 255, b / 255, a / 255); // return the results.
     }
 }
